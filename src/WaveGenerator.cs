@@ -62,7 +62,7 @@ public class WaveGenerator : MonoBehaviour {
 		if(startUpTimer > 0 && startGame){
 			startUpTimer -= Time.deltaTime;
 		}
-		if(startUpTimer <= 0){
+		if(startUpTimer <= 0 && !endScreen){
 			gameActive = true;
 		}
 		if(gameActive) {

@@ -90,7 +90,7 @@ public class GameTests {
 		for(; Bricks.Length == 0; waited += 1 / 60f){
 			Run(1 / 60f, KeyCode.Space);
 		}
-		Assert.InRange(waited, 2, 4.1f);
+		Assert.InRange(waited, 1.8f, 4);
 		var brick = Bricks[0].GetComponent<BrickScript>();
 		Assert.Same(manager, brick.manager);
 		Assert.Equal(manager.GetGameSpeed(), brick.gameSpeed);
@@ -158,6 +158,10 @@ public class GameTests {
 		Assert.False(manager.mainObjects.activeSelf);
 		Assert.False(manager.blackFade.gameObject.activeInHierarchy);
 		Assert.True(manager.endings[5].activeSelf);
+		var said = Lines.Length;
+		Run(10, KeyCode.Space);
+		Assert.Empty(Bricks);
+		Assert.Equal(said, Lines.Length);
 	}
 
 	[Fact]

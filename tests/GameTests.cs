@@ -25,11 +25,14 @@ public class GameTests {
 		}
 	}
 
-	static void RunUntil(Func<bool> done, params KeyCode[] keys) {
-		for(int frame = 0; frame < 6000 && !done(); frame++){
+	// runs frames until done, and gives the seconds that took
+	static float RunUntil(Func<bool> done, params KeyCode[] keys) {
+		int frame = 0;
+		for(; frame < 6000 && !done(); frame++){
 			Application.RunFrame(1 / 60f, keys);
 		}
 		Assert.True(done());
+		return frame / 60f;
 	}
 
 	void Live() {
@@ -86,11 +89,7 @@ public class GameTests {
 		Run(5);
 		Assert.Empty(Bricks);
 		Live();
-		float waited = 0;
-		for(; Bricks.Length == 0; waited += 1 / 60f){
-			Run(1 / 60f, KeyCode.Space);
-		}
-		Assert.InRange(waited, 1.8f, 4);
+		Assert.InRange(RunUntil(() => Bricks.Length > 0, KeyCode.Space), 1.8f, 4);
 		var brick = Bricks[0].GetComponent<BrickScript>();
 		Assert.Same(manager, brick.manager);
 		Assert.Equal(manager.GetGameSpeed(), brick.gameSpeed);

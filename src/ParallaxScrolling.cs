@@ -33,7 +33,7 @@ public class ParallaxScrolling : MonoBehaviour {
 		}
 
 		if(buddy.position.x < endX){
-			buddy.position = new Vector3(respawnX, transform.position.y, transform.position.z);
+			buddy.position = new Vector3(respawnX, buddy.position.y, buddy.position.z);
 		}
 	}
 }

@@ -42,7 +42,7 @@ public class BrickScript : MonoBehaviour {
 
 	void Collision() {
 		manager.AddPoint();
-		GameObject g = Instantiate(particle, transform.position, Quaternion.identity);
+		Instantiate(particle, transform.position, Quaternion.identity);
 		Destroy(gameObject);
 	}
 
